@@ -42,6 +42,7 @@ public class ZombieAI : MonoBehaviour
     {
 
         layerMask = ~layerMask;
+        target = GameObject.FindGameObjectWithTag("Player").transform;
         animator = gameObject.GetComponent<Animator>();
         setStateIdle();
         isWalking = false;
