@@ -13,6 +13,7 @@ namespace UnityEngine
     public static class Engine
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
+        internal static int changes;
         static readonly List<(Object target, float time)> doomed = new List<(Object, float)>();
         static readonly List<(MonoBehaviour owner, IEnumerator routine, float resume)> routines = new List<(MonoBehaviour, IEnumerator, float)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
@@ -33,6 +34,7 @@ namespace UnityEngine
             SceneManager.pending = null;
             Time.frame = 0;
             Running = true;
+            changes++;
         }
 
         /// <summary>One frame of fixed length Time.deltaTime.</summary>
@@ -72,7 +74,7 @@ namespace UnityEngine
             => obj && obj.active && (obj.transform.parent == null || Live(obj.transform.parent.gameObject));
 
         static IEnumerable<MonoBehaviour> Scripts(GameObject obj)
-            => Live(obj) ? obj.components.OfType<MonoBehaviour>().Where(s => s.enabled).ToList() : Enumerable.Empty<MonoBehaviour>();
+            => obj.components.Exists(c => c is MonoBehaviour) && Live(obj) ? obj.components.OfType<MonoBehaviour>().Where(s => s.enabled).ToList() : Enumerable.Empty<MonoBehaviour>();
 
         static void Broadcast(string message)
         {
@@ -129,6 +131,7 @@ namespace UnityEngine
             {
                 component.gameObject.components.Remove(component);
                 component.destroyed = true;
+                changes++;
                 return;
             }
             GameObject obj = (GameObject)target;
@@ -140,6 +143,7 @@ namespace UnityEngine
             obj.destroyed = true;
             obj.components.ForEach(c => c.destroyed = true);
             objects.Remove(obj);
+            changes++;
         }
 
         internal static void Clear()

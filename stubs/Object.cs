@@ -69,18 +69,24 @@ namespace UnityEngine
             if (live)
             {
                 Engine.objects.Add(this);
+                Engine.changes++;
             }
         }
 
         /// <summary>For the host: a prefab, an asset that is not live in the scene until it is instantiated.</summary>
         public static GameObject Asset(string name) => new GameObject(name, false);
 
-        public void SetActive(bool value) => active = value;
+        public void SetActive(bool value)
+        {
+            active = value;
+            Engine.changes++;
+        }
 
         public T AddComponent<T>() where T : Component, new()
         {
             T component = new T { gameObject = this };
             components.Add(component);
+            Engine.changes++;
             return component;
         }
 

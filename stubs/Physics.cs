@@ -61,7 +61,40 @@ namespace UnityEngine
             ignored.Add((collider2, collider1));
         }
 
-        static List<BoxCollider2D> Boxes() => Engine.objects.Where(Engine.Live).SelectMany(o => o.components.OfType<BoxCollider2D>()).ToList();
+        static List<BoxCollider2D> boxes, moving;
+        static readonly Dictionary<int, List<BoxCollider2D>> columns = new Dictionary<int, List<BoxCollider2D>>();
+        static int listedAt = -1;
+
+        /// <summary>The boxes of live objects, listed again when objects change: the boxes of bodies
+        /// apart, the others also filed under the unit columns that they span.</summary>
+        static List<BoxCollider2D> Boxes()
+        {
+            if (listedAt != Engine.changes)
+            {
+                boxes = Engine.objects.Where(Engine.Live).SelectMany(o => o.components.OfType<BoxCollider2D>()).ToList();
+                moving = boxes.Where(b => b.GetComponent<Rigidbody2D>() != null).ToList();
+                columns.Clear();
+                foreach (BoxCollider2D box in boxes.Except(moving))
+                {
+                    for (int x = Column(box.Center.x - box.Half.x); x <= Column(box.Center.x + box.Half.x); x++)
+                    {
+                        (columns.TryGetValue(x, out List<BoxCollider2D> column) ? column : columns[x] = new List<BoxCollider2D>()).Add(box);
+                    }
+                }
+                listedAt = Engine.changes;
+            }
+            return boxes;
+        }
+
+        static int Column(float x) => (int)MathF.Floor(x);
+
+        /// <summary>The boxes that may reach into the span from left to right.</summary>
+        static IEnumerable<BoxCollider2D> Near(float left, float right)
+        {
+            Boxes();
+            return right - left > 1000 ? boxes : Enumerable.Range(Column(left), Column(right) - Column(left) + 1)
+                .SelectMany(x => columns.TryGetValue(x, out List<BoxCollider2D> column) ? column : Enumerable.Empty<BoxCollider2D>()).Distinct().Concat(moving);
+        }
 
         static bool Overlap(BoxCollider2D a, BoxCollider2D b)
             => Math.Abs(a.Center.x - b.Center.x) < a.Half.x + b.Half.x && Math.Abs(a.Center.y - b.Center.y) < a.Half.y + b.Half.y;
@@ -70,14 +103,14 @@ namespace UnityEngine
         internal static void Step()
         {
             List<BoxCollider2D> boxes = Boxes();
-            List<BoxCollider2D> walls = boxes.Where(b => !b.isTrigger && b.GetComponent<Rigidbody2D>() == null).ToList();
-            foreach (Rigidbody2D body in boxes.Select(b => b.gameObject).Distinct().Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null).ToList())
+            foreach (Rigidbody2D body in moving.Select(b => b.GetComponent<Rigidbody2D>()).Distinct().ToList())
             {
                 body.velocity += gravity * Time.deltaTime;
                 body.transform.position += (Vector3)(body.velocity * Time.deltaTime);
                 foreach (BoxCollider2D box in body.gameObject.components.OfType<BoxCollider2D>().Where(b => !b.isTrigger))
                 {
-                    foreach (BoxCollider2D wall in walls.Where(w => !ignored.Contains((box, w))))
+                    foreach (BoxCollider2D wall in Near(box.Center.x - box.Half.x, box.Center.x + box.Half.x).Where(w => !w.isTrigger && Overlap(box, w)
+                        && w.GetComponent<Rigidbody2D>() == null && !ignored.Contains((box, w))))
                     {
                         PushOut(body, box, wall);
                     }
@@ -85,16 +118,11 @@ namespace UnityEngine
             }
 
             var now = new HashSet<(Collider2D, Collider2D)>();
-            for (int i = 0; i < boxes.Count; i++)
+            foreach (BoxCollider2D a in boxes.Where(b => b.isTrigger))
             {
-                for (int j = 0; j < boxes.Count && boxes[i].isTrigger; j++)
+                foreach (BoxCollider2D b in Near(a.Center.x - a.Half.x, a.Center.x + a.Half.x).Where(b => b.gameObject != a.gameObject && Overlap(a, b)
+                    && !now.Contains((b, a)) && !ignored.Contains((a, b)) && (a.GetComponent<Rigidbody2D>() != null || b.GetComponent<Rigidbody2D>() != null)))
                 {
-                    BoxCollider2D a = boxes[i], b = boxes[j];
-                    if (a.gameObject == b.gameObject || (b.isTrigger && j < i) || !Overlap(a, b) || ignored.Contains((a, b))
-                        || (a.GetComponent<Rigidbody2D>() == null && b.GetComponent<Rigidbody2D>() == null))
-                    {
-                        continue;
-                    }
                     now.Add((a, b));
                     if (!touching.Contains((a, b)))
                     {
@@ -132,14 +160,19 @@ namespace UnityEngine
         {
             var hit = new RaycastHit2D();
             float nearest = float.PositiveInfinity;
-            foreach (BoxCollider2D box in Boxes().Where(b => (layerMask & (1 << b.gameObject.layer)) != 0))
+            foreach (BoxCollider2D box in Near(origin.x - distance, origin.x + distance).Where(b => (layerMask & (1 << b.gameObject.layer)) != 0))
             {
+                Vector2 center = box.Center, half = box.Half;
+                if (Math.Abs(center.x - origin.x) > half.x + distance || Math.Abs(center.y - origin.y) > half.y + distance)
+                {
+                    continue;
+                }
                 float enter = 0, exit = float.PositiveInfinity;
                 for (int axis = 0; axis < 2; axis++)
                 {
                     float from = axis == 0 ? origin.x : origin.y, way = axis == 0 ? direction.x : direction.y;
-                    float low = (axis == 0 ? box.Center.x - box.Half.x : box.Center.y - box.Half.y) - from;
-                    float high = (axis == 0 ? box.Center.x + box.Half.x : box.Center.y + box.Half.y) - from;
+                    float low = (axis == 0 ? center.x - half.x : center.y - half.y) - from;
+                    float high = (axis == 0 ? center.x + half.x : center.y + half.y) - from;
                     if (way == 0)
                     {
                         exit = low > 0 || high < 0 ? -1 : exit;
@@ -160,7 +193,7 @@ namespace UnityEngine
         }
 
         public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask = -1)
-            => Boxes().FirstOrDefault(b => (layerMask & (1 << b.gameObject.layer)) != 0
+            => Near(point.x - radius, point.x + radius).FirstOrDefault(b => (layerMask & (1 << b.gameObject.layer)) != 0
                 && Vector2.Distance(point, new Vector2(Math.Clamp(point.x, b.Center.x - b.Half.x, b.Center.x + b.Half.x),
                     Math.Clamp(point.y, b.Center.y - b.Half.y, b.Center.y + b.Half.y))) <= radius);
     }
