@@ -311,10 +311,12 @@ namespace UnityEngine.SceneManagement
         {
             if (pending != null)
             {
-                Action build = scenes[pending];
+                string sceneName = pending;
+                Action build = scenes[sceneName];
                 pending = null;
                 Engine.Clear();
                 build();
+                Debug.Log("Scene " + sceneName + " loaded");
             }
         }
     }

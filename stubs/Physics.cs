@@ -62,17 +62,19 @@ namespace UnityEngine
         }
 
         static List<BoxCollider2D> boxes, moving;
+        static List<Rigidbody2D> bodies;
         static readonly Dictionary<int, List<BoxCollider2D>> columns = new Dictionary<int, List<BoxCollider2D>>();
         static int listedAt = -1;
 
-        /// <summary>The boxes of live objects, listed again when objects change: the boxes of bodies
-        /// apart, the others also filed under the unit columns that they span.</summary>
+        /// <summary>The boxes and bodies of live objects, listed again when objects change: the boxes of
+        /// bodies apart, the others also filed under the unit columns that they span.</summary>
         static List<BoxCollider2D> Boxes()
         {
             if (listedAt != Engine.changes)
             {
                 boxes = Engine.objects.Where(Engine.Live).SelectMany(o => o.components.OfType<BoxCollider2D>()).ToList();
                 moving = boxes.Where(b => b.GetComponent<Rigidbody2D>() != null).ToList();
+                bodies = Engine.objects.Where(Engine.Live).Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null).ToList();
                 columns.Clear();
                 foreach (BoxCollider2D box in boxes.Except(moving))
                 {
@@ -103,7 +105,7 @@ namespace UnityEngine
         internal static void Step()
         {
             List<BoxCollider2D> boxes = Boxes();
-            foreach (Rigidbody2D body in moving.Select(b => b.GetComponent<Rigidbody2D>()).Distinct().ToList())
+            foreach (Rigidbody2D body in bodies.ToList())
             {
                 body.velocity += gravity * Time.deltaTime;
                 body.transform.position += (Vector3)(body.velocity * Time.deltaTime);
