@@ -55,7 +55,7 @@ namespace UnityEngine
             foreach (var entry in routines.ToList().Where(e => Time.time >= e.resume && routines.Contains(e)))
             {
                 routines.Remove(entry);
-                if (Live(entry.owner.gameObject) && entry.owner.enabled)
+                if (Live(entry.owner.gameObject))
                 {
                     Resume(entry.owner, entry.routine);
                 }
