@@ -113,7 +113,15 @@ namespace UnityEngine
         public Vector3 position
         {
             get => parentTransform == null ? localPosition : parentTransform.position + localPosition;
-            set => localPosition = parentTransform == null ? value : value - parentTransform.position;
+            set
+            {
+                localPosition = parentTransform == null ? value : value - parentTransform.position;
+                // Boxes without a body are filed by place; moving one files them again.
+                if (GetComponent<BoxCollider2D>() != null && GetComponent<Rigidbody2D>() == null)
+                {
+                    Engine.changes++;
+                }
+            }
         }
 
         public Transform parent { get => parentTransform; set => SetParent(value); }
