@@ -63,7 +63,8 @@ public static class Scenes
     static T Make<T>(string name, string tag = "Untagged") where T : Component, new()
         => new GameObject(name) { tag = tag }.AddComponent<T>();
 
-    static void Set(object target, string field, object value)
+    /// <summary>Sets a private serialized field, as the editor does.</summary>
+    public static void Set(object target, string field, object value)
         => target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
 
     /// <summary>A prefab with one box.</summary>

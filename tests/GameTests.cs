@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -36,9 +35,6 @@ public class GameTests
         => UnityEngine.Object.Instantiate(Scenes.Prefabs[prefab], Player.transform.position + new Vector3(right, up), Quaternion.identity);
 
     static int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
-
-    static void Set(object target, string field, object value)
-        => target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
 
     int Printed(string line) => printed.ToString().Split('\n').Count(l => l.Trim() == line);
 
@@ -243,8 +239,8 @@ public class GameTests
     {
         Play();
         Assert.Contains("heat 0.98 food 0.98", Program.Status());
-        Set(Player.GetComponent<HeatManager>(), "heatCounter", 1f);
-        Set(Program.Find<FoodManager>(), "foodCounter", 1f);
+        Scenes.Set(Player.GetComponent<HeatManager>(), "heatCounter", 1f);
+        Scenes.Set(Program.Find<FoodManager>(), "foodCounter", 1f);
         Life life = Player.GetComponent<Life>();
         Program.Run("wait 60");
         Assert.Contains("health 0.65 heat 0.00 food 0.00", Program.Status());
