@@ -25,6 +25,7 @@ public class WalkJumpFire : MonoBehaviour
     public Transform barrel;
     public Rigidbody2D bullet;
     SpriteRenderer spriteRenderer;
+    IEnumerator jumpAnim;
 
     // ressource counter
     RessourceManager ressourceManger;
@@ -127,10 +128,12 @@ public class WalkJumpFire : MonoBehaviour
         // top of an arc.
         if (rb.velocity.y == 0)
         {
-            // Same fresh-enumerator call as in JumpAnim, so an already running JumpAnim can still
-            // reset the sprite early.
-            StopCoroutine(JumpAnim());
-            StartCoroutine(JumpAnim());
+            // Stops the running JumpAnim by its own enumerator, so it cannot reset the new jump's
+            // sprite early.
+            if (jumpAnim != null)
+                StopCoroutine(jumpAnim);
+            jumpAnim = JumpAnim();
+            StartCoroutine(jumpAnim);
             SoundMangerScript.PlayerSound("jump");
             rb.AddForce(Vector2.up * jumpForce);
         }

@@ -124,6 +124,16 @@ public class GameTests
         Program.Run("jump");
         Assert.Equal(2, Printed("sound: jump"));
 
+        // A short hop lands before its half second of jump sprite is out; the next jump keeps its own.
+        Program.Run("wait 80");
+        Scenes.Set(Player.GetComponent<WalkJumpFire>(), "jumpForce", 100f);
+        Program.Run("jump");
+        Program.Run("wait 22");
+        Program.Run("jump");
+        Assert.Equal(4, Printed("sound: jump"));
+        Program.Run("wait 5");
+        Assert.Equal("jump", Player.GetComponent<SpriteRenderer>().sprite.name);
+
         Camera.main.transform.position += new Vector3(10, 0);
         Program.Run("left 20");
         Assert.True(Player.transform.position.x >= Camera.main.transform.position.x - 9.2f);
