@@ -147,7 +147,7 @@ public class WalkJumpFire : MonoBehaviour
             SoundMangerScript.PlayerSound("fire");
 
             // Force is along barrel.up, so the barrel's rotation sets the throw direction.
-            Rigidbody2D bulletInstance = Instantiate(bullet, (Vector2)barrel.position, barrel.rotation) as Rigidbody2D;
+            Rigidbody2D bulletInstance = Instantiate(bullet, (Vector2)barrel.position, barrel.rotation);
             bulletInstance.AddForce(barrel.up * bulletSpeed);
             ressourceManger.AddRessource(0, -1);
         }
