@@ -62,7 +62,7 @@ public class Life : MonoBehaviour
 
     void Die()
     {
-        SoundMangerScript.PlayerSound("treeFall");
+        SoundMangerScript.PlaySound("treeFall");
         // Destroy only takes effect at the end of the frame, so the flesh drop below still reads
         // this position.
         Destroy(this.gameObject, 0);

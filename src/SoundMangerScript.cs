@@ -38,7 +38,7 @@ public class SoundMangerScript : MonoBehaviour
     /// <summary>
     /// Names not listed are ignored silently.
     /// </summary>
-    public static void PlayerSound(string clip)
+    public static void PlaySound(string clip)
     {
         switch (clip)
         {

@@ -34,7 +34,7 @@ public class StoneController : MonoBehaviour
 
     void DestroyStone()
     {
-        SoundMangerScript.PlayerSound("treeFall");
+        SoundMangerScript.PlaySound("treeFall");
         // Destroy is deferred to the end of the frame, so SpawnStones still reads this position.
         Destroy(this.gameObject, 0);
 

@@ -56,7 +56,7 @@ public class TreeController : MonoBehaviour
     {
         if (!isTreeDown)
         {
-            SoundMangerScript.PlayerSound("treeFall");
+            SoundMangerScript.PlaySound("treeFall");
             // One sideways impulse, guarded by isTreeDown so the fall sound and push happen only
             // once even though life stays at or below zero.
             rb.AddForce(Vector2.left * 2, ForceMode2D.Impulse);

@@ -134,7 +134,7 @@ public class WalkJumpFire : MonoBehaviour
                 StopCoroutine(jumpAnim);
             jumpAnim = JumpAnim();
             StartCoroutine(jumpAnim);
-            SoundMangerScript.PlayerSound("jump");
+            SoundMangerScript.PlaySound("jump");
             rb.AddForce(Vector2.up * jumpForce);
         }
     }
@@ -144,7 +144,7 @@ public class WalkJumpFire : MonoBehaviour
         // Firing is a no-op when no stones are left; each shot costs one stone.
         if (ressourceManger.stoneCount > 0)
         {
-            SoundMangerScript.PlayerSound("fire");
+            SoundMangerScript.PlaySound("fire");
 
             // Force is along barrel.up, so the barrel's rotation sets the throw direction.
             Rigidbody2D bulletInstance = Instantiate(bullet, (Vector2)barrel.position, barrel.rotation);

@@ -92,7 +92,7 @@ public class Zombie : MonoBehaviour
 
         if (hit && hit.transform.tag == "Player" &&Time.time>=nextHitTime)
         {
-            SoundMangerScript.PlayerSound("hit");
+            SoundMangerScript.PlaySound("hit");
             // Cooldown is 1 / attackSpeed seconds; attackSpeed 2 allows a hit every 0.5 s.
             // attackSpeed 0 makes the cooldown infinite.
             nextHitTime = Time.time + 1f / attackSpeed;

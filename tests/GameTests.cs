@@ -327,7 +327,7 @@ public class GameTests
         AudioClip[] clips = { SoundMangerScript.playerHitSound, SoundMangerScript.fireSound, SoundMangerScript.treeFallSound,
             SoundMangerScript.jumpSound, SoundMangerScript.enemyDeathSound, SoundMangerScript.hitSound };
         Assert.Equal(new[] { "playerHit", "fire", "treeFall", "jump", "enemyDeath", "hit" }, clips.Select(c => c.name));
-        SoundMangerScript.PlayerSound("enemyDeath");
+        SoundMangerScript.PlaySound("enemyDeath");
         Assert.Equal(1, Printed("sound: enemyDeath"));
     }
 
